@@ -123,9 +123,9 @@ public class inputsystem : MonoBehaviour {
 		
 
 	
-		// Any downward velocity starts the nose-down tilt; StartCoroutine runs each frame while
-		// falling since isdownanimationover stays true.
-		if(flappybird.rigidbody2D.velocity.y < 0){
+		// After the starting tap, any downward velocity starts the nose-down tilt; StartCoroutine
+		// runs each frame while falling since isdownanimationover stays true.
+		if(i >= 1 && flappybird.rigidbody2D.velocity.y < 0){
 		
 
 			StopCoroutine ("rotatebirdup");

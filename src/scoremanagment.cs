@@ -101,13 +101,12 @@ public class scoremanagment : MonoBehaviour {
 
 			AdMobPlugin.ShowBannerView();                                                                                    
 
-			// Scores of exactly 10 or 20 fall in neither range and get no medal; 11..19 get
-			// medals[0], above 20 medals[1].
-			if(score > 10 && score < 20  ){
+			// 10..19 get medals[0], 20 and more medals[1].
+			if(score >= 10 && score < 20  ){
 
 				medal.GetComponent<SpriteRenderer>().sprite = medals[0];
 
-			}else  if(score > 20){
+			}else  if(score >= 20){
 			
 				medal.GetComponent<SpriteRenderer>().sprite = medals[1];
 			}
