@@ -85,7 +85,7 @@ namespace UnityEngine {
 			g.name += "(Clone)";
 			g.transform.position = position;
 			g.transform.rotation = rotation;
-			foreach (var b in g.behaviours ()) b.call ("Awake");
+			foreach (var b in Application.scripts (g.tree ())) b.call ("Awake");
 			return g;
 		}
 	}
@@ -124,7 +124,6 @@ namespace UnityEngine {
 
 		/// <summary>This object and its children, depth first.</summary>
 		public IEnumerable<GameObject> tree () => transform.children.SelectMany (c => c.gameObject.tree ()).Prepend (this);
-		internal IEnumerable<MonoBehaviour> behaviours () => tree ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 
 		internal void remove () {
 			foreach (var g in tree ().ToList ()) {
@@ -361,7 +360,7 @@ namespace UnityEngine {
 			foreach (var b in scripts ()) b.call ("Awake");
 		}
 
-		static List<MonoBehaviour> scripts () => GameObject.all.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
+		internal static List<MonoBehaviour> scripts (IEnumerable<GameObject> objects = null) => (objects ?? GameObject.all.Where (g => g.activeInHierarchy)).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 
 		/// <summary>Host side: one frame of physics, Start, Update, due Invokes and coroutines, then a level that was asked for.</summary>
 		public static void frame () {
