@@ -44,7 +44,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		public static System.Random source = new System.Random ();
+		static System.Random source = new System.Random ();
 		public static int Range (int min, int max) => source.Next (min, max);
 	}
 
@@ -341,7 +341,7 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static int targetFrameRate, loadedLevel;
-		/// <summary>Host side: the levels' names and the builders that make their objects; set by Quit.</summary>
+		/// <summary>Host side: the levels' names and the builders that make their objects, and whether Quit was called.</summary>
 		public static string [] levelnames;
 		public static Action [] levels;
 		public static bool quit;
