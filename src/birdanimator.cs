@@ -18,7 +18,7 @@ public class birdanimator : MonoBehaviour {
 
 	public static GameObject flappybirdobject;
 
-	public static bool isbirdfallpingwings;
+	public static bool isbirdflappingwings;
 
 	private GameObject previouscollidedobject;
 
@@ -73,7 +73,7 @@ public class birdanimator : MonoBehaviour {
 	/// </summary>
 	public void flapwings(){
 
-		isbirdfallpingwings = true;
+		isbirdflappingwings = true;
 
 		if (randombirdcolor == 0) {
 			

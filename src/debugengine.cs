@@ -79,7 +79,7 @@ public class debugengine : MonoBehaviour {
 	IEnumerator rotatebirdup(){
 
 
-		if (!birdanimator.isbirdfallpingwings) {
+		if (!birdanimator.isbirdflappingwings) {
 			
 			birdanimator.starttheinvoke();
 			
@@ -103,9 +103,9 @@ public class debugengine : MonoBehaviour {
 
 		birdanimator.canceltheinvoke ();
 		
-		if (birdanimator.isbirdfallpingwings) {
+		if (birdanimator.isbirdflappingwings) {
 			
-			birdanimator.isbirdfallpingwings = false;
+			birdanimator.isbirdflappingwings = false;
 			
 			
 			

@@ -145,7 +145,7 @@ public class inputsystem : MonoBehaviour {
 	/// </summary>
 	IEnumerator rotatebirdup(){
 
-		if (!birdanimator.isbirdfallpingwings) {
+		if (!birdanimator.isbirdflappingwings) {
 			
 			birdanimator.starttheinvoke();
 			
@@ -169,9 +169,9 @@ public class inputsystem : MonoBehaviour {
 		// Stops the wing flap while falling; rotatebirdup restarts it on the next tap.
 		birdanimator.canceltheinvoke ();
 
-		if (birdanimator.isbirdfallpingwings) {
+		if (birdanimator.isbirdflappingwings) {
 
-						birdanimator.isbirdfallpingwings = false;
+						birdanimator.isbirdflappingwings = false;
 
 			
 	

@@ -68,18 +68,18 @@ public class gameplay : game {
 		round ();
 		run ("tap 240 400", "wait 0.3");
 		Assert.InRange (bird.transform.rotation.z, 15, 20);
-		Assert.True (birdanimator.isbirdfallpingwings);
+		Assert.True (birdanimator.isbirdflappingwings);
 		run ("wait 0.4");
 		Assert.True (bird.velocity.y < 0);
 		Assert.InRange (bird.transform.rotation.z, -40, -35);
-		Assert.False (birdanimator.isbirdfallpingwings);
+		Assert.False (birdanimator.isbirdflappingwings);
 		var wings = sprite ("flappybird");
 		run ("wait 0.3");
 		Assert.Equal (wings, sprite ("flappybird"));
 		run ("tap 240 400");
 		Assert.InRange (bird.velocity.y, 4, 4.25f);
 		run ("wait 0.1");
-		Assert.True (birdanimator.isbirdfallpingwings);
+		Assert.True (birdanimator.isbirdflappingwings);
 	}
 
 	[Fact]
