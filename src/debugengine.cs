@@ -15,7 +15,7 @@ public class debugengine : MonoBehaviour {
 
 	private Quaternion newRot;
 
-	private int i;
+	private int rotationstep;
 
 	private bool isdownanimationover;
 	void Start () {
@@ -47,7 +47,7 @@ public class debugengine : MonoBehaviour {
 			
 								if (Input.GetKeyUp (KeyCode.Space)) {
 				
-										i = 0;
+										rotationstep = 0;
 				
 										// Flaps at 5 units per second, stronger than the 4.25 used
 										// in play.
@@ -86,13 +86,13 @@ public class debugengine : MonoBehaviour {
 			
 		}
 
-		// i is shared with rotatebirddown, which zeroes it, so each tilt runs 30 steps of 10%
-		// toward the target.
-		while(i != 30){
+		// rotationstep is shared with rotatebirddown, which zeroes it, so each tilt runs 30 steps of
+		// 10% toward the target.
+		while(rotationstep != 30){
 			
 			flappybird.transform.rotation = Quaternion.Slerp(flappybird.transform.rotation,Quaternion.Euler(new Vector3(0,0,30)),0.1f);
 			
-			i = i +1;
+			rotationstep = rotationstep +1;
 			
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -111,19 +111,19 @@ public class debugengine : MonoBehaviour {
 			
 		}
 		
-		i=0;
+		rotationstep=0;
 		
-		while(i != 30){
+		while(rotationstep != 30){
 			
 			// Eases toward -30 degrees, compared with -40 in gameplay.
 			flappybird.transform.rotation = Quaternion.Slerp(flappybird.transform.rotation,Quaternion.Euler(new Vector3(0,0,-30)),0.1f);
 			
-			i = i +1;
+			rotationstep = rotationstep +1;
 			
 			yield return new WaitForSeconds(0.01f);
 		}
 		
-		i=0;
+		rotationstep=0;
 		
 	}
 }

@@ -12,7 +12,7 @@ public class inputsystem : MonoBehaviour {
 
 	public float flappybirdjumpforce;
 
-	private int i,k;
+	private int firsttouchcount,rotationstep;
 
 	private bool isdownanimationover;
 
@@ -45,15 +45,16 @@ public class inputsystem : MonoBehaviour {
 	
 		isdownanimationover  =true;
 
-		i = 0;
+		firsttouchcount = 0;
 
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-		// i counts the starting tap; once it is 1 this block never runs again in this scene.
-		if (i == 0 && initializeeverything.gamemode != initializeeverything.GameMode.playing) {
+		// firsttouchcount counts the starting tap; once it is 1 this block never runs again in this
+		// scene.
+		if (firsttouchcount == 0 && initializeeverything.gamemode != initializeeverything.GameMode.playing) {
 
 						if (Input.touchCount > 0) {
 
@@ -61,7 +62,7 @@ public class inputsystem : MonoBehaviour {
 
 										if (touch.phase == TouchPhase.Began) {
 
-												i = i + 1;
+												firsttouchcount = firsttouchcount + 1;
 
 												groundgeneration.waitforthefirsttouch = true;
 
@@ -87,7 +88,7 @@ public class inputsystem : MonoBehaviour {
 						}
 				}
 		
-		if (i >= 1 && initializeeverything.gamemode == initializeeverything.GameMode.playing) {
+		if (firsttouchcount >= 1 && initializeeverything.gamemode == initializeeverything.GameMode.playing) {
 		
 
 			if (Input.touchCount > 0) {
@@ -100,9 +101,9 @@ public class inputsystem : MonoBehaviour {
 							if(flappybird.transform.position.y < 5.45f){
 
 
-												// Resetting k restarts the 30-step upward tilt in
-												// rotatebirdup.
-												k=0;
+												// Resetting rotationstep restarts the 30-step upward
+												// tilt in rotatebirdup.
+												rotationstep=0;
 												
 												flappybird.rigidbody2D.velocity = new Vector3 (0, 4.25f);
 												
@@ -125,7 +126,7 @@ public class inputsystem : MonoBehaviour {
 	
 		// After the starting tap, any downward velocity starts the nose-down tilt; StartCoroutine
 		// runs each frame while falling since isdownanimationover stays true.
-		if(i >= 1 && flappybird.rigidbody2D.velocity.y < 0){
+		if(firsttouchcount >= 1 && flappybird.rigidbody2D.velocity.y < 0){
 		
 
 			StopCoroutine ("rotatebirdup");
@@ -141,7 +142,8 @@ public class inputsystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each step eases 10% toward +20 degrees; k is shared with rotatebirddown, which zeroes it.
+	/// Each step eases 10% toward +20 degrees; rotationstep is shared with rotatebirddown, which
+	/// zeroes it.
 	/// </summary>
 	IEnumerator rotatebirdup(){
 
@@ -152,12 +154,13 @@ public class inputsystem : MonoBehaviour {
 
 		}
 
-		// Loops while k is not 30, so a k already past 30 would never stop.
-		while(k != 30){
+		// Loops while rotationstep is not 30, so a rotationstep already past 30 would never
+		// stop.
+		while(rotationstep != 30){
 
 			flappybird.transform.rotation = Quaternion.Slerp(flappybird.transform.rotation,Quaternion.Euler(new Vector3(0,0,20)),0.1f);
 
-			k = k +1;
+			rotationstep = rotationstep +1;
 
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -177,18 +180,18 @@ public class inputsystem : MonoBehaviour {
 	
 				}
 		
-		k=0;
+		rotationstep=0;
 
-		while(k != 30){
+		while(rotationstep != 30){
 
 			flappybird.transform.rotation = Quaternion.Slerp(flappybird.transform.rotation,Quaternion.Euler(new Vector3(0,0,-40)),0.1f);
 			
-			k = k +1;
+			rotationstep = rotationstep +1;
 			
 			yield return new WaitForSeconds(0.01f);
 		}
 
-		k=0;
+		rotationstep=0;
 
 	}
 
