@@ -206,10 +206,8 @@ public class inputsystem : MonoBehaviour {
 	/// </summary>
 	public void touchendedsecondary(){
 
-				Vector2 p = scoremanagment.touchposition;
-
 				// A zero-direction raycast only hits colliders under the touch point.
-				hit = Physics2D.Raycast (camera.ScreenToWorldPoint (new Vector3 (p.x, p.y, 0)), Vector2.zero);
+				hit = Physics2D.Raycast (camera.ScreenToWorldPoint (new Vector3 (scoremanagment.touchposition.x, scoremanagment.touchposition.y, 0)), Vector2.zero);
 				
 				if (hit.collider) {
 
